@@ -1,0 +1,7 @@
+/// <summary>
+/// Names of the game's events.
+/// </summary>
+public class BattleConfig
+{
+    public const string GoldChange_event = "GoldChange_event";
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// One shared instance of T, made on the first use of Instance.
+/// </summary>
+public class Singleton<T> where T : new()
+{
+    private static T instance;
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+                instance = new T();
+            return instance;
+        }
+    }
+}
