@@ -46,7 +46,6 @@ public class GameData : Singleton<GameData>
     public int TeamLeaderID = 1;
     public int[] TeamIdList = new int[6];
     public int[] TeamEquipCardUIDs = new int[5];
-    List<int> HeroIDList = new List<int>();
 
     public List<CardData> CardList= new List<CardData>();
     public int StageID;
@@ -290,7 +289,7 @@ public class GameData : Singleton<GameData>
     }
     public void ChengjiuCheck()
     {
-        ChengjiuData[5] = HeroIDList.Count;
+        ChengjiuData[5] = HeroDataList.Count;
     }
 
     public int GetMovieBoxCDTime(int index)
@@ -398,8 +397,7 @@ public class GameData : Singleton<GameData>
             HeroData hData = new HeroData(heroid);
             HeroDataList.Add(hData);
         }
-        // Counts HeroIDList, not HeroDataList.
-        ChengjiuData[5] = HeroIDList.Count;
+        ChengjiuData[5] = HeroDataList.Count;
     }
 
     public bool BHaveHero(int id)
