@@ -427,9 +427,9 @@ public class GameData : Singleton<GameData>
     }
     int Cardsort(CardData c1,CardData c2)
     {
-        // When either card has Type below 3, only the UID decides the order, newest first. The
-        // fields below are never compared in that case.
-        if (c1.Config.Type < 3 || c2.Config.Type < 3)
+        // When both cards have Type below 3, only the UID decides the order, newest first. A card
+        // with Type 3 or above comes before one with Type below 3.
+        if (c1.Config.Type < 3 && c2.Config.Type < 3)
         {
             return c2.UID.CompareTo(c1.UID);
         }

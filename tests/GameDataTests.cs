@@ -91,6 +91,13 @@ public class GameDataTests
         gd.SortCard();
         // Quality 3 first; among quality 1 the higher level, then the lower subtype, then the lower UID.
         Assert.Equal(new[] { 6, 7, 5, 8, 4 }, gd.CardList.Select(c => c.UID));
+
+        gd.CardList.Clear();
+        foreach (int id in new[] { 5, 1000, 1 })
+            gd.AddItem(id);
+        gd.SortCard();
+        // Cards come before stacking items, whatever their UIDs.
+        Assert.Equal(new[] { 9, 11, 10 }, gd.CardList.Select(c => c.UID));
     }
 
     [Fact]
