@@ -50,7 +50,7 @@ public class BossData
         return Level + killNum * 5;
     }
     
-    public float GetHossHpBarValue()
+    public float GetBossHpBarValue()
     {
         return HP * 1.0f / GetBossMaxHP();
     }
@@ -64,7 +64,7 @@ public class BossData
         // Example: lv 10 gives 70*71*10 + 1000 = 50700. A large lv can overflow int.
         return (60 + lv) * (61 + lv) * lv + 1000; ;
     }
-    public int GetBossLefeCDTime()
+    public int GetBossLeftCDTime()
     {
         System.TimeSpan ts = System.DateTime.UtcNow - new System.DateTime(2010, 1, 1, 0, 0, 0, 0);
         // A 30-minute respawn cooldown counted from killTime, in seconds since 2010-01-01 UTC.

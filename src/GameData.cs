@@ -12,7 +12,7 @@ public class GameData : Singleton<GameData>
     public int[] ChengjiuData = new int[10];
     public int[] ChengjiuStar = new int[10];
 
-    public int[] timeStap = new int[5];
+    public int[] timeStamp = new int[5];
     public float DoubleGoldTime;
     public float DoubleSpeedTime;
     public float DoubleAttackTime;
@@ -92,7 +92,7 @@ public class GameData : Singleton<GameData>
         HeroDataList.Add(hData);
         for (int i = 0; i < 5; i++)
         {
-            timeStap[i] = 0;
+            timeStamp[i] = 0;
         }
         TeamIdList = new int[6];
         // The first hero takes team slot 1. Slot 0 stays empty.
@@ -306,7 +306,7 @@ public class GameData : Singleton<GameData>
                 time = 60 * 30;
         }
         System.TimeSpan ts = System.DateTime.UtcNow - new System.DateTime(2010, 1, 1, 0, 0, 0, 0);
-        int cd = time - ((int)ts.TotalSeconds - timeStap[index]);
+        int cd = time - ((int)ts.TotalSeconds - timeStamp[index]);
         if (cd < 0)
             cd = 0;
         // A timestamp in the future, for example after a clock change, yields a large cd, which is
@@ -318,7 +318,7 @@ public class GameData : Singleton<GameData>
     public void SetMovieBoxCDTime(int index)
     {
         System.TimeSpan ts = System.DateTime.UtcNow - new System.DateTime(2010, 1, 1, 0, 0, 0, 0);
-        timeStap[index] = (int)ts.TotalSeconds;
+        timeStamp[index] = (int)ts.TotalSeconds;
     }
     public void SetGiftTime()
     {
@@ -606,7 +606,7 @@ public class GameData : Singleton<GameData>
         w.Write(StageProgressNum);
         for(int i = 0; i < 5; i++)
         {
-            w.Write(timeStap[i]);
+            w.Write(timeStamp[i]);
         }
         w.Write(GiftTime);
         w.Write(JingjiChangNum);
@@ -705,7 +705,7 @@ public class GameData : Singleton<GameData>
             StageProgressNum = r.ReadInt32();
             for (int i = 0; i < 5; i++)
             {
-                timeStap[i] = r.ReadInt32();
+                timeStamp[i] = r.ReadInt32();
             }
             GiftTime = r.ReadInt32();
             JingjiChangNum = r.ReadInt32();

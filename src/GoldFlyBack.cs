@@ -1,4 +1,4 @@
 /// <summary>
-/// Handlers get the GlodFlyMono instance as their only argument.
+/// Handlers get the GoldFlyMono instance as their only argument.
 /// </summary>
-public delegate void GoldFlyBack(GlodFlyMono fly);
+public delegate void GoldFlyBack(GoldFlyMono fly);

@@ -123,13 +123,13 @@ public class GameDataTests
         BossData boss = gd.GetBossData(1101);
         Assert.Equal(50700, boss.GetBossMaxHP());
         boss.SetHP(25350);
-        Assert.Equal(0.5f, boss.GetHossHpBarValue());
+        Assert.Equal(0.5f, boss.GetBossHpBarValue());
         boss.KillBoss();
         Assert.Equal(15, boss.GetLevel());
         Assert.Equal(86500, boss.getBossCurrentHP());
-        Assert.InRange(boss.GetBossLefeCDTime(), 1799, 1800);
+        Assert.InRange(boss.GetBossLeftCDTime(), 1799, 1800);
         boss.killTime += 3600;
-        Assert.Equal(0, boss.GetBossLefeCDTime());
+        Assert.Equal(0, boss.GetBossLeftCDTime());
 
         gd.KillBossCheckOpen(0);
         gd.KillBossCheckOpen(0);
@@ -208,7 +208,7 @@ public class GameDataTests
         {
             GameData.bPay = false;
         }
-        gd.timeStap[0] += 10000;
+        gd.timeStamp[0] += 10000;
         Assert.Equal(0, gd.GetMovieBoxCDTime(0));
     }
 
