@@ -62,7 +62,7 @@ public class BossData
     {
         int lv = GetLevel();
         // Example: lv 10 gives 70*71*10 + 1000 = 50700. A large lv can overflow int.
-        return (60 + lv) * (61 + lv) * lv + 1000; ;
+        return (60 + lv) * (61 + lv) * lv + 1000;
     }
     public int GetBossLeftCDTime()
     {

@@ -108,7 +108,7 @@ public class GameData : Singleton<GameData>
         AddItem(1002, 1);
         InitBoss();
         InitShilaimu();
-        Singleton<ShiLianData>.Instance.ReInit();
+        ShiLianData.Instance.ReInit();
         for (int i = 0; i < 3; i++)
         {
             TeamTag[i] = new TeamTagData();
@@ -462,7 +462,6 @@ public class GameData : Singleton<GameData>
     }
     public void AddItem(int id,int num = 1)
     {
-        ItemConfig cfg = DataManager.Instance.GetItemConfig(id);
         CardData cdata;
         // IDs of 1000 and up stack onto an existing card with the same ID. Lower IDs always get a
         // new card with its own UID.
@@ -636,7 +635,7 @@ public class GameData : Singleton<GameData>
         {
             ShilaimuDataList[i].Save(w);
         }
-        Singleton<ShiLianData>.Instance.Save(w);
+        ShiLianData.Instance.Save(w);
 
 
         w.Write(TeamTagIndex);
@@ -740,7 +739,7 @@ public class GameData : Singleton<GameData>
                 bd.Load(r);
                 ShilaimuDataList.Add(bd);
             }
-            Singleton<ShiLianData>.Instance.Load(r);
+            ShiLianData.Instance.Load(r);
 
             TeamTagIndex = r.ReadInt32();
             // TeamTag is recreated before reading so nothing from an earlier session carries over.
@@ -764,8 +763,8 @@ public class GameData : Singleton<GameData>
             InitBoss();
         if (ShilaimuDataList.Count == 0)
             InitShilaimu();
-        if (Singleton<ShiLianData>.Instance.Herodatas[0] == null)
-            Singleton<ShiLianData>.Instance.ReInit();
+        if (ShiLianData.Instance.Herodatas[0] == null)
+            ShiLianData.Instance.ReInit();
         if (TeamTagIndex > 2)
             TeamTagIndex = 0;
         // On any read failure, team preset 0 is rebuilt from the single line-up. The first member

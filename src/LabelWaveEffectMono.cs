@@ -24,9 +24,8 @@ public class LabelWaveEffectMono : MonoBehaviour {
 		GlobalFunction.ClearChild(transform);
 		childList.Clear();
 
-		int lenthOfText = text.Length;
 		float posX_ = 0;
-		for (int i = 0; i < lenthOfText; i++) {
+		for (int i = 0; i < text.Length; i++) {
 			GameObject obj = GameObject.Instantiate(label.gameObject);
 			obj.transform.parent = transform;
 			obj.transform.localScale = Vector3.one;

@@ -34,7 +34,7 @@ public class GameDataTests
         Assert.Equal(new[] { 1101 }, gd.OpenBossIDList);
         Assert.Equal(6, gd.BossTimes);
         Assert.NotNull(gd.GetShilaimuData(4));
-        Assert.Equal(GameData.AllHeroNum, Singleton<ShiLianData>.Instance.Herodatas[GameData.AllHeroNum - 1].ID);
+        Assert.Equal(GameData.AllHeroNum, ShiLianData.Instance.Herodatas[GameData.AllHeroNum - 1].ID);
         Assert.Equal(0, gd.TeamTagIndex);
         Assert.Equal(1, gd.TeamTag[0].TeamID[1]);
     }
@@ -298,7 +298,7 @@ public class GameDataTests
         File.WriteAllBytes(path, bytes.Take(cut > 0 ? cut : bytes.Length + cut).ToArray());
 
         gd.AddGold(10);
-        Singleton<ShiLianData>.Instance.Herodatas = new HeroData[GameData.AllHeroNum];
+        ShiLianData.Instance.Herodatas = new HeroData[GameData.AllHeroNum];
         gd.TeamTag[0].TeamID[1] = 0;
         gd.TeamTagIndex = 2;
         gd.Load();
@@ -307,7 +307,7 @@ public class GameDataTests
         // The section that was cut short starts afresh at level 10; the other keeps its kill.
         Assert.Equal(inBosses ? 10 : 15, gd.BossList[0].GetLevel());
         Assert.Equal(inBosses ? 15 : 10, gd.GetShilaimuData(0).GetLevel());
-        Assert.Equal(1, Singleton<ShiLianData>.Instance.Herodatas[0].ID);
+        Assert.Equal(1, ShiLianData.Instance.Herodatas[0].ID);
         Assert.Equal(0, gd.TeamTagIndex);
         Assert.Equal(1, gd.TeamTag[0].TeamID[1]);
         Assert.Equal(1, gd.TeamTag[0].TeamLeader);
