@@ -664,20 +664,20 @@ public class GameData : Singleton<GameData>
             _gold = r.ReadInt32();
             _bone = r.ReadInt32();
             cardUIDIndex = r.ReadInt32();
-            int temp = r.ReadInt32();
+            int count = r.ReadInt32();
             // Each list is cleared just before it is read, so a failure partway leaves the earlier
             // sections loaded and the later ones as they were.
             HeroDataList.Clear();
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < count; i++)
             {
                 HeroData data = new HeroData();
                 data.Load(r);
                 HeroDataList.Add(data);
 
             }
-            temp = r.ReadInt32();
+            count = r.ReadInt32();
             CardList.Clear();
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < count; i++)
             {
                 CardData data = new CardData();
                 data.Load(r);
@@ -714,16 +714,16 @@ public class GameData : Singleton<GameData>
             bduihuan2 = r.ReadBoolean();
             bduihuan3 = r.ReadBoolean();
             BossList.Clear();
-            int bosslsize = r.ReadInt32();
-            for(int i = 0; i < bosslsize; i++)
+            int bossCount = r.ReadInt32();
+            for(int i = 0; i < bossCount; i++)
             {
                 BossData bd = new BossData();
                 bd.Load(r);
                 BossList.Add(bd);
             }
             OpenBossIDList.Clear();
-            int olsize = r.ReadInt32();
-            for (int i = 0; i < olsize; i++)
+            int openCount = r.ReadInt32();
+            for (int i = 0; i < openCount; i++)
             {
                 OpenBossIDList.Add(r.ReadInt32());
             }

@@ -24,19 +24,19 @@ public class LabelWaveEffectMono : MonoBehaviour {
 		GlobalFunction.ClearChild(transform);
 		childList.Clear();
 
-		float posX_ = 0;
+		float posX = 0;
 		for (int i = 0; i < text.Length; i++) {
 			GameObject obj = GameObject.Instantiate(label.gameObject);
 			obj.transform.parent = transform;
 			obj.transform.localScale = Vector3.one;
 
-			UILabel label_ = obj.GetComponent<UILabel>();
-			label_.text = text.Substring(i,1);
+			UILabel letterLabel = obj.GetComponent<UILabel>();
+			letterLabel.text = text.Substring(i,1);
 
-			obj.transform.localPosition = new Vector3(posX_,0,0);
+			obj.transform.localPosition = new Vector3(posX,0,0);
 			// Letters are laid end to end using each copy's width, so x grows left to right and
 			// each letter sits at a different point on the wave.
-			posX_ += label_.width;
+			posX += letterLabel.width;
 
 			childList.Add(obj.transform);
 		}
@@ -48,8 +48,8 @@ public class LabelWaveEffectMono : MonoBehaviour {
 		for (int i = 0; i < childList.Count; i++) {
 			// The height depends on a letter's x, so neighbouring letters are offset and the sine
 			// appears to travel; freq scales that offset.
-			float _y = Mathf.Sin(childList[i].localPosition.x * freq + phase) * amplitude + basey;
-			childList[i].localPosition = new Vector3(childList[i].localPosition.x,_y,0);
+			float y = Mathf.Sin(childList[i].localPosition.x * freq + phase) * amplitude + basey;
+			childList[i].localPosition = new Vector3(childList[i].localPosition.x,y,0);
 		}
 	}
 }
